@@ -86,6 +86,7 @@ public class Menu : MonoBehaviour {
 	}
 
     public void ShowMoreNewGames() {
+        StartCoroutine(WaitForInfo());
     }
 
     IEnumerator WaitForInfo() {

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class EndTextShow : MonoBehaviour {
+    public bool knifeEnd;
+    public bool photoEnd;
+}
