@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -16,6 +19,7 @@ public abstract class GameTest {
         PurchaseManager.initFinish = false;
         UnityAD.adReady = false;
         GameStart.level = 0;
+        GetMoreGameInfo.urls = null;
     }
 
     protected static void Frames(float seconds) {
@@ -32,12 +36,37 @@ public abstract class GameTest {
         }
     }
 
+    /// <summary>Runs frames until the text is logged; answers what was logged.</summary>
+    protected static string RunUntilLogged(string text) {
+        return Capture(writer => Until(() => writer.ToString().Contains(text)));
+    }
+
+    /// <summary>The config server stand-in on a free port, with the game's requests sent through it.</summary>
+    protected static HttpListener Serve(string root) {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+        return ConfigServer.Start(port, root);
+    }
+
+    protected static string Folder(string file, string content) {
+        string root = Directory.CreateTempSubdirectory().FullName;
+        File.WriteAllText(Path.Combine(root, file), content);
+        return root;
+    }
+
     protected static string Output(Action action) {
+        return Capture(writer => action());
+    }
+
+    static string Capture(Action<StringWriter> action) {
         TextWriter old = System.Console.Out;
         var writer = new StringWriter();
         System.Console.SetOut(writer);
         try {
-            action();
+            action(writer);
         } finally {
             System.Console.SetOut(old);
         }
