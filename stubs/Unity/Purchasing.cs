@@ -37,8 +37,13 @@ namespace UnityEngine.Purchasing {
     }
 
     public class ProductDefinition {
-        public string id { get; internal set; }
-        public ProductType type { get; internal set; }
+        public string id { get; }
+        public ProductType type { get; }
+
+        public ProductDefinition(string id, ProductType type) {
+            this.id = id;
+            this.type = type;
+        }
     }
 
     public class ProductMetadata {
@@ -46,8 +51,10 @@ namespace UnityEngine.Purchasing {
     }
 
     public class Product {
-        public ProductDefinition definition { get; internal set; }
+        public ProductDefinition definition { get; }
         public ProductMetadata metadata { get; } = new ProductMetadata();
+
+        public Product(ProductDefinition definition) { this.definition = definition; }
     }
 
     public class ProductCollection {
@@ -68,7 +75,7 @@ namespace UnityEngine.Purchasing {
         public static ConfigurationBuilder Instance(IPurchasingModule module) { return new ConfigurationBuilder(); }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type) {
-            products.all.Add(new Product { definition = new ProductDefinition { id = id, type = type } });
+            products.all.Add(new Product(new ProductDefinition(id, type)));
             return this;
         }
     }
