@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -12,6 +13,7 @@ using Xunit;
 /// <summary>Each test starts the game afresh: no objects, no saved settings, the scripts' statics cleared.</summary>
 public abstract class GameTest {
     protected GameTest() {
+        CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
         Host.Reset();
         PlayerPrefs.DeleteAll();
         Steps.ClearSteps();
