@@ -9,7 +9,7 @@ public class ShowWarter : MonoBehaviour
         // The path is recorded even when the object is not found yet, so later loads can still
         // open it.
         GameSave.instance.SaveOpenPath(showPath);
-        Transform pathO = PanelManager.mainRoot.Find("Mains/X4Old/" + showPath);
+        Transform pathO = PanelManager.mainRoot.Find("X4Old/" + showPath);
         if (pathO != null)
         {
             pathO.gameObject.SetActive(true);

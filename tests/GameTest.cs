@@ -1,9 +1,11 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text.Json;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -73,6 +75,19 @@ public abstract class GameTest {
             System.Console.SetOut(old);
         }
         return writer.ToString();
+    }
+
+    /// <summary>One of the lists that GameSave keeps, such as "opens".</summary>
+    protected static string[] Saved(string list) {
+        return JsonDocument.Parse(PlayerPrefs.GetString("GameSave")).RootElement.GetProperty(list).EnumerateArray().Select(e => e.GetString()).ToArray();
+    }
+
+    protected static GameObject Under(Transform parent, string path, bool active = true) {
+        foreach (string part in path.Split('/')) {
+            parent = parent.Find(part) ?? Scenes.Child(parent, part).transform;
+        }
+        parent.gameObject.SetActive(active);
+        return parent.gameObject;
     }
 
     /// <summary>Scene 1 as the menu's Play reaches it.</summary>
