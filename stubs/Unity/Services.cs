@@ -78,21 +78,25 @@ namespace UnityEngine {
     }
 
     public static class Physics2D {
-        /// <summary>The first enabled collider in the mask whose box holds the start point.</summary>
+        /// <summary>The top-most (last drawn) enabled collider in the mask whose box holds the start point.</summary>
         public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask) {
-            var stack = new Stack<Transform>(Engine.roots.Select(r => r.transform).Reverse());
-            while (stack.Count > 0) {
-                Transform t = stack.Pop();
-                if (!t.gameObject.activeInHierarchy) continue;
-                Collider2D c = t.GetComponent<Collider2D>();
-                Vector3 p = t.position;
-                if (c != null && c.enabled && (layerMask & (1 << t.gameObject.layer)) != 0
+            var drawn = new List<Transform>();
+            foreach (GameObject root in Engine.roots) Collect(root.transform, drawn);
+            for (int i = drawn.Count - 1; i >= 0; i--) {
+                Collider2D c = drawn[i].GetComponent<Collider2D>();
+                Vector3 p = drawn[i].position;
+                if (c != null && c.enabled && (layerMask & (1 << drawn[i].gameObject.layer)) != 0
                     && Math.Abs(start.x - p.x) <= c.size.x / 2 && Math.Abs(start.y - p.y) <= c.size.y / 2) {
                     return new RaycastHit2D { collider = c };
                 }
-                for (int i = t.childCount - 1; i >= 0; i--) stack.Push(t.GetChild(i));
             }
             return new RaycastHit2D();
+        }
+
+        static void Collect(Transform t, List<Transform> drawn) {
+            if (!t.gameObject.activeInHierarchy) return;
+            drawn.Add(t);
+            for (int i = 0; i < t.childCount; i++) Collect(t.GetChild(i), drawn);
         }
     }
 
