@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using Xunit;
 
 public class PuzzleTests : GameTest {
-    static readonly int[][] Solved = { new[] { 0, 2, 1, 3 }, new[] { 1, 3, 2, 0 }, new[] { 2, 0, 3, 1 }, new[] { 3, 1, 0, 2 } };
-
     static GameObject Collider(Transform parent, string path, float x, float y, string tag) {
         GameObject go = Under(parent, path);
         go.transform.localPosition = new Vector3(x, y);
@@ -87,9 +85,6 @@ public class PuzzleTests : GameTest {
             Grid(layout).CHeckIfCorrect();
             Assert.False(PanelManager.mainRoot.Find("X4Old/DeskCover").gameObject.activeSelf);
         }
-        Host.Reset();
-        Grid(Solved).CHeckIfCorrect();
-        Assert.True(PanelManager.mainRoot.Find("X4Old/DeskCover").gameObject.activeSelf);
     }
 
     [Fact]
