@@ -8,7 +8,7 @@ using UnityEngine.UI;
 namespace DG.Tweening {
     public delegate void TweenCallback();
 
-    public enum Ease { OutQuad, Linear, OutBack, InBack }
+    public enum Ease { OutQuad, OutBack, InBack }
 
     public class Tween {
         internal UnityEngine.Object target;
@@ -32,7 +32,6 @@ namespace DG.Tweening {
         float Eased(float t) {
             const float c1 = 1.70158f, c3 = c1 + 1;
             switch (ease) {
-                case Ease.Linear: return t;
                 case Ease.OutBack: return 1 + c3 * (t - 1) * (t - 1) * (t - 1) + c1 * (t - 1) * (t - 1);
                 case Ease.InBack: return c3 * t * t * t - c1 * t * t;
                 default: return 1 - (1 - t) * (1 - t);

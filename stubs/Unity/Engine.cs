@@ -179,7 +179,6 @@ namespace UnityEngine {
     public static class Time {
         internal static double now;
 
-        public static float time { get { return (float)now; } }
         public static float deltaTime { get; internal set; }
     }
 
@@ -365,7 +364,6 @@ namespace UnityEngine {
                 case WaitForEndOfFrame _: return endOfFrame;
                 case WaitForSeconds _: return !endOfFrame && Time.now >= co.resumeAt - 1e-6;
                 case WWW www: return !endOfFrame && www.isDone;
-                case Coroutine other: return !endOfFrame && other.done;
                 default: return !endOfFrame && co.yieldFrame < frame;
             }
         }
