@@ -32,6 +32,10 @@ public class ParticlesControls : MonoBehaviour
         {
             return;
         }
+        if (PanelManager.mainRoot == null)
+        {
+            return;
+        }
         Transform go2 = PanelManager.mainRoot.Find("X4New/DisableShow");
         // The hidden objects also stay hidden while X4New/DisableShow is visible.
         if (go2 != null&& go2.gameObject.activeInHierarchy)

@@ -35,8 +35,8 @@ public class X2YKQ : MonoBehaviour, IPointerClickHandler
         {
             go1.SetActive(true);
             go2.SetActive(false);
-            GameSave.instance.SaveSetFalse("Secondary/X2TVTX/C1");
-            GameSave.instance.SaveOpenPath("Secondary/X2TVTX/C2");
+            GameSave.instance.SaveSetFalse("Secondary/X2TVTX/C2");
+            GameSave.instance.SaveOpenPath("Secondary/X2TVTX/C1");
         }
     }
 }

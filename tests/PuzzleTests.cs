@@ -139,6 +139,11 @@ public class PuzzleTests : GameTest {
         Assert.True(remote.go1.activeSelf);
         Assert.False(remote.go2.activeSelf);
         Assert.Equal(1, c2.color.a);
+        remote.go1.SetActive(false);
+        Program.Click("/Canvas/Panel/Mains/X2TV/Remote");
+        Assert.True(remote.go1.activeSelf);
+        Assert.Equal(new[] { "Secondary/X2TVTX/C1" }, Saved("opens"));
+        Assert.Equal(new[] { "Secondary/X2TVTX/C2" }, Saved("setFalses"));
     }
 
     [Fact]
