@@ -67,7 +67,7 @@ public class GetMoreGameInfo : MonoBehaviour
         {
             // The icon name is the fifth character from the end of the entry, e.g. "abcXdef12"
             // gives "X.PNG".
-            string address = "http://203.0.113.10/gamecfg/" + urls[i].Substring(urls[i].Length - 5, 1) + ".PNG?" + System.DateTime.UtcNow;
+            string address = "http://203.0.113.10/gamecfg/" + urls[i].Substring(urls[i].Length - 5, 1) + ".PNG?" + DateTime.UtcNow;
             WWW ima = new WWW(address);
             yield return ima;
             Debug.Log(address);

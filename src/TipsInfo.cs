@@ -36,8 +36,8 @@ public class TipsInfo
 
     public string total {
         get {
-            return this.gameID.ToString()+
-                this.page.ToString()+ 
+            return this.gameID+
+                this.page+ 
                 this.language;
         }
     }
