@@ -34,8 +34,7 @@ public class GetCreateGold : MonoBehaviour
         tr = PanelManager.GetInstance().shopRoot.Find("CreateGoldPanel");
         if (tr == null)
         {
-            GameObject goldPanel = PanelManager.GetInstance().Load("", "CreateGoldPanel", PanelManager.GetInstance().shopRoot);
-            tr = goldPanel.transform;
+            tr = PanelManager.GetInstance().Load("", "CreateGoldPanel", PanelManager.GetInstance().shopRoot).transform;
             countText = tr.Find("Getting/Count").GetComponent<Text>();
             countText.text = "3";
             UpdateCountText();

@@ -24,8 +24,7 @@ public class ShowDestoryTool : MonoBehaviour
             if (go != null)
             {
                 // Every found tool must carry ClickOnTools. The save runs after each removal.
-                ClickOnTools cot = go.GetComponent<ClickOnTools>();
-                cot.DestoryTool();
+                go.GetComponent<ClickOnTools>().DestoryTool();
                 GameSave.instance.SaveTools();
             }
         }
