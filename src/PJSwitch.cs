@@ -27,12 +27,12 @@ public class PJSwitch : MonoBehaviour {
             instance = this;
             UIDO.pjAddress =  pjAddress;
             UIDO.moreGameAddress = moreGameAddress;
-            StartCoroutine(UploadConfig());
+            StartCoroutine(DownloadConfig());
         }
     }
 
 
-    IEnumerator UploadConfig(){
+    IEnumerator DownloadConfig(){
         yield return new WaitForEndOfFrame();
         WWW www = new WWW("http://config.example/getgameinfo.php?gameid=" + switchID);
         yield return www;
